@@ -240,7 +240,7 @@ namespace BriveNex {
 
             try
             {
-                ToolsXmlSupport x = new ToolsXmlSupport(report_xml);
+                XmlSupport x = new XmlSupport(report_xml);
 
                 //
                 printer_serial_temp = x.GetValue("numeroSerieCF");               

@@ -4,7 +4,6 @@ using System.Drawing;
 using System.ComponentModel;
 using System.Windows.Forms;
 using System.Collections.Generic;
-using AfipCommunication;
 
 namespace BriveNex
 {
@@ -260,7 +259,7 @@ namespace BriveNex
             config_list_cuit.Columns.Add("CUIT representado", 100 );
             config_list_cuit.Columns.Add("Certificado", 595 );
 
-            AfipCommunication.AfipCommunication afip_comm = new AfipCommunication.AfipCommunication(
+            AfipCommunication afip_comm = new AfipCommunication(
                   cfg._SETTING_XML_AFIP_WEBSERVER_PRODUCTION,
                   cfg._SETTING_XML_FOLDER_AFIP_COMMUNICATION,
                   cfg._SETTING_XML_CUSTOMER_TRA_unique_id,
@@ -273,7 +272,7 @@ namespace BriveNex
                   cfg._SETTING_XML_PROXY_URL,
                   cfg._SETTING_XML_SECURITY_INDEX);
 
-            List<AfipCommunication.AfipCommunication.CuitInfo> cuit_list = afip_comm.GetCuitInfoList();
+            List<AfipCommunication.CuitInfo> cuit_list = afip_comm.GetCuitInfoList();
             // A null list means no companies have been stored yet. The view is left with headers
             // only.
             if (cuit_list == null)
@@ -289,7 +288,7 @@ namespace BriveNex
 
         private void _save_list_cuits(XmlConfig cfg)
         {
-            AfipCommunication.AfipCommunication afip_comm = new AfipCommunication.AfipCommunication(
+            AfipCommunication afip_comm = new AfipCommunication(
                   cfg._SETTING_XML_AFIP_WEBSERVER_PRODUCTION,
                   cfg._SETTING_XML_FOLDER_AFIP_COMMUNICATION,
                   cfg._SETTING_XML_CUSTOMER_TRA_unique_id,
@@ -302,7 +301,7 @@ namespace BriveNex
                   cfg._SETTING_XML_PROXY_URL,
                   cfg._SETTING_XML_SECURITY_INDEX);
 
-            AfipCommunication.AfipCommunication.CuitInfo cuit_info;
+            AfipCommunication.CuitInfo cuit_info;
 
             // Rows are skipped when their CUIT is empty or not exactly 11 characters. They are
             // neither updated nor deleted from storage.
@@ -313,7 +312,7 @@ namespace BriveNex
                 if (config_list_cuit.Items[c].SubItems[1].Text.Length != 11)
                     continue;
 
-                cuit_info = new AfipCommunication.AfipCommunication.CuitInfo();
+                cuit_info = new AfipCommunication.CuitInfo();
                 cuit_info.company = config_list_cuit.Items[c].SubItems[0].Text;
                 cuit_info.cuit = config_list_cuit.Items[c].SubItems[1].Text;
                     cuit_info.cuit_afip = config_list_cuit.Items[c].SubItems[2].Text;
@@ -428,7 +427,7 @@ namespace BriveNex
         public TextBox config_csr;
         public TextBox config_csr_password;
 
-        private AfipCommunication.AfipCommunication.CuitInfo cuit_select;
+        private AfipCommunication.CuitInfo cuit_select;
 
         public TableLayoutPanel config_table_one_cuit;
 
@@ -1439,7 +1438,7 @@ namespace BriveNex
                 return;
 
             int idx = 0;
-            List<AfipCommunication.AfipCommunication.CuitInfo> cuit_list = null;
+            List<AfipCommunication.CuitInfo> cuit_list = null;
 
             System.Windows.Forms.ListView.SelectedListViewItemCollection list_cuit_items = null;
 
@@ -1527,7 +1526,7 @@ namespace BriveNex
 
             try
             {
-                cuit_list = new List<AfipCommunication.AfipCommunication.CuitInfo>();
+                cuit_list = new List<AfipCommunication.CuitInfo>();
                 if (cuit_list == null)
                 {
                     _list_cuit_update_info_muttex = true;
@@ -1551,12 +1550,12 @@ namespace BriveNex
             try
             {
                 // Create cuit list to work with this
-                AfipCommunication.AfipCommunication.CuitInfo cuit_info;
+                AfipCommunication.CuitInfo cuit_info;
                 // The list is rebuilt from the view so that index idx matches the selected row's
                 // position in config_list_cuit.
                 for (int c = 0; c < config_list_cuit.Items.Count; c++)
                 {
-                    cuit_info = new AfipCommunication.AfipCommunication.CuitInfo();
+                    cuit_info = new AfipCommunication.CuitInfo();
                     cuit_info.company = config_list_cuit.Items[c].SubItems[0].Text;
                     cuit_info.cuit = config_list_cuit.Items[c].SubItems[1].Text;
                     cuit_info.cuit_afip = config_list_cuit.Items[c].SubItems[2].Text;

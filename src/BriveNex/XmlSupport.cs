@@ -103,6 +103,42 @@ namespace BriveNex
         }
 
         /// <summary>
+        /// Like GetValue(element), but only inside the first element named parent: the text of the
+        /// first element with this name within it, or "" when there is none.
+        /// </summary>
+        public string GetValue(string element, string parent)
+        {
+            string r = "";
+
+            try
+            {
+                using (XmlReader reader = XmlReader.Create(_xml_file))
+                {
+                    if (reader.ReadToFollowing(parent))
+                    {
+                        using (XmlReader inner = reader.ReadSubtree())
+                        {
+                            if (inner.ReadToFollowing(element) && !inner.IsEmptyElement)
+                            {
+                                inner.Read();
+                                if (inner.NodeType == XmlNodeType.Text)
+                                {
+                                    r = inner.Value;
+                                }
+                            }
+                        }
+                    }
+                }
+            }
+            catch (Exception)
+            {
+                r = "";
+            }
+
+            return r;
+        }
+
+        /// <summary>
         /// Replaces the text of the first root child with this name and saves at once. If no such
         /// child exists, or the update throws, it falls back to appending a new element. A null
         /// value writes nothing and reports success.
