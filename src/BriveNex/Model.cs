@@ -1229,9 +1229,8 @@ namespace BriveNex {
                 upload_ok = false;
                 customer_afip_tra = "";
                 customer_cuit = _to_upload_get_cuit_by_filename(customer_file_name);
-                // A failed TRA only marks the run as failed and logs; the code still falls through
-                // to the upload loop with an empty customer_afip_tra, so each file still pays the
-                // full retry cycle.
+                // A failed TRA marks the run as failed, logs, and skips the file: the channel still
+                // holds the settings of the last CUIT found, which must not upload this file.
                 upload_ok = afip_channel.TRA(ref msg, ref customer_afip_tra, customer_cuit);
                 if (upload_ok == false)
                 {
@@ -1246,6 +1245,9 @@ namespace BriveNex {
                         error_msg = msg;
                         return false;
                     }
+
+                    // Salteamos al otro archivo
+                    continue;
                 }
 
 
