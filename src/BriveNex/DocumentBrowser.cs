@@ -42,7 +42,6 @@ namespace BriveNex
             SplitContainer split = new SplitContainer();
             split.Dock = DockStyle.Fill;
             split.Orientation = Orientation.Horizontal;
-            split.SplitterDistance = 180;
             split.Panel1.Controls.Add(this.list_files);
             split.Panel2.Controls.Add(this.text_content);
 
@@ -50,6 +49,7 @@ namespace BriveNex
             this.ClientSize = new Size(900, 600);
             this.StartPosition = FormStartPosition.CenterScreen;
             this.Controls.Add(split);
+            split.SplitterDistance = 180;
             this.VisibleChanged += new EventHandler(this.DocumentBrowser_VisibleChanged);
             this.FormClosing += new FormClosingEventHandler(this.DocumentBrowser_FormClosing);
         }

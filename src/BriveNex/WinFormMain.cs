@@ -2759,7 +2759,7 @@ namespace BriveNex
 			this.label_doc_browser.Size = new System.Drawing.Size(166, 11);
 			this.label_doc_browser.TabIndex = 2;
 			this.label_doc_browser.Text = "Visualizar Comprobantes";
-			this.label_doc_browser.Visible = false;
+			this.label_doc_browser.Visible = true;
 			this.label_doc_browser.Click += new System.EventHandler(this.label_doc_browser_Click);
 			this.label_doc_browser.MouseEnter += new System.EventHandler(this.label_doc_browser_MouseEnter);
 			this.label_doc_browser.MouseLeave += new System.EventHandler(this.label_doc_browser_MouseLeave);
