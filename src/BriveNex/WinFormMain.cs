@@ -1228,16 +1228,24 @@ namespace BriveNex
 		}
 
 		/// <summary>
-		/// There is no catch here, unlike the other workers. An exception leaves the in-progress
-		/// flag set, and only Cancel ends the UI wait.
+		/// As in the other workers, an exception (or the abort that Cancel ends the wait with) clears
+		/// the in-progress flag, so later commands run.
 		/// </summary>
 		private void _thread_comm_publish()
 		{
-			this._thread_comm_return_ok = this.model.Publish(ref this._thread_comm_return_error_msg);
+			try
+			{
+				this._thread_comm_return_ok = this.model.Publish(ref this._thread_comm_return_error_msg);
 
-			//
-			this._thread_comm_in_progress = false;
+				//
+				this._thread_comm_in_progress = false;
 
+			}
+			catch (System.Exception exc)
+			{
+				this._thread_comm_in_progress = false;
+				return;
+			}
 		}
 
 		private void btn_config_Click(object sender, EventArgs e)

@@ -91,6 +91,28 @@ namespace BriveNex.Tests
         }
 
         [Fact]
+        public void CommandsRunAgainAfterPresentarIsCancelled()
+        {
+            TestEnvironment.Reset();
+            TestEnvironment.Configure(c => c._SETTING_XML_RETRY_AFIP_COMUNICATION_INDEX = "5");
+            TestEnvironment.RegisterCompany(TestEnvironment.MakeCertificate("secreto"), "otra");
+            string msg = "";
+            Assert.True(new Model().DescargarPeriodoPendiente(ref msg), msg);
+            WinFormMain form = Open();
+
+            // Cancelar is pressed at the first turn of the wait: the failed uploads sleep 5 s between retries.
+            Timer cancel = new Timer { Interval = 1 };
+            cancel.Tick += (s, e) => { if (!form.btn_publish.Enabled) { cancel.Stop(); form.btn_cancel.PerformClick(); } };
+            cancel.Start();
+            form.btn_publish.PerformClick();
+            Assert.Equal("Cancelado", Status(form));
+
+            form.btn_check_conection.PerformClick();
+            Assert.Equal("Impresora conectada", Status(form));
+            form.Close();
+        }
+
+        [Fact]
         public void ConfigurarAddsChangesAndRemovesACompany()
         {
             TestEnvironment.Reset();
