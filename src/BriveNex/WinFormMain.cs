@@ -1920,33 +1920,19 @@ namespace BriveNex
 
 		/// <summary>
 		/// Decides whether a downloaded report counts as overdue for submission, which paints its
-		/// row red. It reads fixed character positions of the trimmed period text: two characters
-		/// from 0, two from 5, and the rest from 8 as a Spanish month name. Any parse failure
-		/// returns false, so the row keeps its default colour.
+		/// row red. It reads the trimmed period text as _build_period_download_to_show writes it,
+		/// "yyyy/MM/dd - dd (month name)": the month from the date, and the period's last day
+		/// from after the " - ". A Z range, or any text it cannot read, returns false, so the row
+		/// keeps its default colour.
 		/// </summary>
 		private bool _is_expired_submit(string period)
 		{
 			try
 			{
-				string s_month = period.Trim().Substring(0, 2);
-				string s_year = period.Trim().Substring(5, 2);
-				string s_month_name = period.Trim().Substring(8);
+				DateTime period_from = DateTime.ParseExact(period.Trim().Substring(0, 10), "yyyy/MM/dd", System.Globalization.CultureInfo.InvariantCulture);
+				string s_year = period.Trim().Substring(period.Trim().IndexOf(" - ") + 3, 2);
 				//
-				int i_month_number = 0;
-
-				//
-				if (s_month_name.ToUpper() == ("Enero").ToUpper()) { i_month_number = 1; };
-				if (s_month_name.ToUpper() == ("Febrero").ToUpper()) { i_month_number = 2; };
-				if (s_month_name.ToUpper() == ("Marzo").ToUpper()) { i_month_number = 3; };
-				if (s_month_name.ToUpper() == ("Abril").ToUpper()) { i_month_number = 4; };
-				if (s_month_name.ToUpper() == ("Mayo").ToUpper()) { i_month_number = 5; };
-				if (s_month_name.ToUpper() == ("Junio").ToUpper()) { i_month_number = 6; };
-				if (s_month_name.ToUpper() == ("Julio").ToUpper()) { i_month_number = 7; };
-				if (s_month_name.ToUpper() == ("Agosto").ToUpper()) { i_month_number = 8; };
-				if (s_month_name.ToUpper() == ("Septiembre").ToUpper()) { i_month_number = 9; };
-				if (s_month_name.ToUpper() == ("Octubre").ToUpper()) { i_month_number = 10; };
-				if (s_month_name.ToUpper() == ("Noviembre").ToUpper()) { i_month_number = 11; };
-				if (s_month_name.ToUpper() == ("Diciembre").ToUpper()) { i_month_number = 12; };
+				int i_month_number = period_from.Month;
 
 				//
 				if (i_month_number < DateTime.Today.Month)
@@ -1963,8 +1949,8 @@ namespace BriveNex
 				}
 
 				// In the current month, the check fires only on days 13, 20 and 27. It returns
-				// true when the two digits read at position 5 are below that day. On every other
-				// day of the month the result is false.
+				// true when the period's last day is below that day. On every other day of the
+				// month the result is false.
 				if (i_month_number == DateTime.Today.Month)
 				{
 					int today = DateTime.Today.Day;

@@ -1,5 +1,7 @@
 using System;
 using System.Diagnostics;
+using System.Drawing;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
@@ -58,6 +60,28 @@ namespace BriveNex.Tests
         }
 
         [Fact]
+        public void OnlyReportsOfAnEarlierMonthAreOverdue()
+        {
+            DateTime earlier = DateTime.Today.AddMonths(-1);
+            TestEnvironment.Reset("EPEPAA0000000001", "1 " + earlier.ToString("yyyy-MM-dd") + " 1 38");
+            TestEnvironment.Configure(c => { c._SETTING_XML_DOWNLOAD_CUSTOMS_PERIODS = "false"; c._SETTING_XML_CONFIRM_REPORT = "1"; });
+            WinFormMain form = Open();
+            form.btn_download.PerformClick();
+            File.AppendAllText(Path.Combine(TestEnvironment.PrinterMemory, "journal.txt"), "2 " + DateTime.Today.ToString("yyyy-MM-dd") + " 39 50\n");
+            form.btn_download.PerformClick();
+
+            ListViewItem[] rows = form.list_downloaded.Items.Cast<ListViewItem>().ToArray();
+            Assert.Equal(4, rows.Length);
+            // Red: a period of an earlier month of this year (none in January); never one that ends today.
+            foreach (ListViewItem row in rows)
+            {
+                bool of_earlier_month = row.SubItems[0].Text.StartsWith(earlier.ToString("yyyy/MM/dd", CultureInfo.InvariantCulture));
+                Assert.Equal(of_earlier_month && earlier.Year == DateTime.Today.Year, row.ForeColor == Color.Red);
+            }
+            form.Close();
+        }
+
+        [Fact]
         public void CustomPeriodsFollowTheSettings()
         {
             TestEnvironment.Reset();
@@ -80,7 +104,7 @@ namespace BriveNex.Tests
             form.btn_config.PerformClick();
             form.btn_download.PerformClick();
             Assert.Single(Directory.GetFiles(model.FolderDownloadCTD, "F8010*_1-2_*.pem"));
-            Assert.Contains(form.list_downloaded.Items.Cast<ListViewItem>(), i => i.SubItems[0].Text == "  ( 0001 z - 0002 z )");
+            Assert.Contains(form.list_downloaded.Items.Cast<ListViewItem>(), i => i.SubItems[0].Text == "  ( 0001 z - 0002 z )" && i.ForeColor != Color.Red);
 
             TestEnvironment.Configure(c => c._SETTING_XML_RANGE_TYPES_DOWLOAD = "Pendiente");
             form.btn_config.PerformClick();
