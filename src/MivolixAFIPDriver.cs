@@ -496,12 +496,12 @@ public static class MivolixAFIPDriver
         // token and sign are left empty in the request.
         soapRequest += "<token></token>";
         soapRequest += "<sign></sign>";
-        // representadoCuit and fileName are placed in the XML as they are, with no escaping, so
-        // characters such as "&" or "<" in them would make the request invalid.
-        soapRequest += "<representadoCuit>" + representadoCuit + "</representadoCuit>";
+        // representadoCuit and fileName are escaped, so characters such as "&" or "<" in them
+        // keep the request valid.
+        soapRequest += "<representadoCuit>" + System.Security.SecurityElement.Escape(representadoCuit) + "</representadoCuit>";
         soapRequest += "<presentacion>";
         soapRequest += "<presentacionDataHandler>" + contenido + "</presentacionDataHandler>";
-        soapRequest += "<fileName>" + nombreArchivo + "</fileName>";
+        soapRequest += "<fileName>" + System.Security.SecurityElement.Escape(nombreArchivo) + "</fileName>";
         soapRequest += "</presentacion>";
         soapRequest += "</dom:upload>";
         soapRequest += "</soapenv:Body>";

@@ -413,11 +413,11 @@ namespace BriveNex
 
             try {
                 // Directory.Delete without recursion fails while the folder still holds files. The
-                // catch then removes the stored certificate and retries once. A second failure
-                // propagates to the caller.
+                // catch then removes the stored certificate, when the CUIT was listed with one, and
+                // retries once. A second failure propagates to the caller.
                 Directory.Delete(cuit_folder);
             } catch { 
-                string signer_file_name = current_cuit_list.Find(x => x.cuit == cuit).signer_file_name;
+                string signer_file_name = current_cuit_list?.Find(x => x.cuit == cuit).signer_file_name;
                 if (signer_file_name != null)
                 {
                     File.Delete(signer_file_name);
@@ -670,7 +670,7 @@ namespace BriveNex
             // Analise output
             // And retrive the TRA output
              
-            if (result.Contains("PYTHON-PRESENTAR-ERROR"))
+            if (result.Contains("PYTHON-WSAALOGIN-ERROR"))
             {
                 str_error = "Error 1320: Al ejecutar login wsaa: Contiene texto 'PYTHON-WSAALOGIN-ERROR'"
                     + "Detalles: " + result;

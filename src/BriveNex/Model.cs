@@ -951,9 +951,10 @@ namespace BriveNex {
                         f_2 = Path.Combine(dto, f1);
                         try
                         {                            
-                            // A failed move is ignored, so a name already present in the target
-                            // folder leaves the file in the temp folder, where the next download
-                            // deletes it.
+                            // A report of the same name already in the target folder is replaced,
+                            // so the new one does not stay in the temp folder, which the next
+                            // download empties.
+                            File.Delete(f_2);
                             File.Move(f_full, f_2);
 
                         }
@@ -965,6 +966,7 @@ namespace BriveNex {
                         {                            
                             // The companion .txt is moved with the same name plus ".txt"; if the
                             // .pem move failed, this move is still tried.
+                            File.Delete(f_2 + ".txt");
                             File.Move(f_full + ".txt", f_2 + ".txt");
 
                         }
@@ -978,6 +980,7 @@ namespace BriveNex {
                         f_2 = Path.Combine(dto_ctd, f1);
                         try
                         {
+                            File.Delete(f_2);
                             File.Move(f_full, f_2);
 
                         }
@@ -987,6 +990,7 @@ namespace BriveNex {
                         // mueve archivo de metadata, no hay test ya fallamos en mover el pem
                         try
                         {
+                            File.Delete(f_2 + ".txt");
                             File.Move(f_full + ".txt", f_2 + ".txt");
 
                         }
@@ -1314,10 +1318,9 @@ namespace BriveNex {
                             m2 += "- Detalle: " + msg;
                             DebugLog.Write(m2);
 
-                            // Breaking here only leaves the retry loop for this file; the outer
-                            // while then moves on to the next file, so CancelPublish stops retries
-                            // but not the rest of the batch on this path.
-                            break;
+                            // As on the other failure paths, the whole run ends here, with this
+                            // file's error as the message.
+                            return false;
                         }
 
                     }

@@ -444,17 +444,19 @@ namespace BriveNex
             else
             {
                 folder_name = folder_name.Replace("/", "\\");
-                // Only one pass is made, so "a\\\\\\b" (three separators) still keeps two. A
-                // leading "\\\\" of a UNC path is also reduced to one.
+                // Only one pass is made, so "a\\\\\\b" (three separators) still keeps two. The
+                // leading "\\\\" of a UNC path is put back after the pass.
+                bool is_unc = folder_name.StartsWith("\\\\");
                 folder_name = folder_name.Replace("\\\\", "\\");
+                if (is_unc) { folder_name = "\\" + folder_name; }
             }
 
             string dir;
             try
             {
-                // GetDirectoryName returns null for a root such as "C:\". The Trim below would
-                // then throw, and Load's outer catch would end the load at this setting.
-                dir = Path.GetDirectoryName(folder_name);
+                // GetDirectoryName returns null for a root such as "C:\". A root is kept as it
+                // is, as any other path with a folder part.
+                dir = Path.GetDirectoryName(folder_name) ?? folder_name;
             }
             catch
             {

@@ -45,16 +45,21 @@ namespace BriveNex
                             if (reader.Name == element)
                             {
                                 element_ok = true;
+                                // A self-closing element has no end element and no text.
+                                if (reader.IsEmptyElement)
+                                {
+                                    reader.Close();
+                                    return "";
+                                }
                             }
                             break;
                         case XmlNodeType.Text:
                             if (element_ok == true)
                             {
-                                // On this path the reader is not closed before returning. Only the
-                                // references are dropped before the collection.
                                 r = reader.Value;
                                 try
                                 {
+                                    reader.Close();
                                     reader = null;
                                     GC.Collect();
                                     GC.WaitForPendingFinalizers();
@@ -90,6 +95,7 @@ namespace BriveNex
 
             try
             {
+                if (reader != null) { reader.Close(); }
                 reader = null;
                 GC.Collect();
                 GC.WaitForPendingFinalizers();

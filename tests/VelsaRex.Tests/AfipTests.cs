@@ -82,6 +82,11 @@ namespace BriveNex.Tests
             File.Delete(TestEnvironment.Afip().GetCuitInfoList()[0].signer_file_name);
             Assert.False(model.Publish(ref msg));
             Assert.Contains("Certificado no encontrado", new XmlSupport(TestEnvironment.Files(model.FolderDownload)[0] + ".xml").GetValue("publication_error_description"));
+
+            // Cancelling ends the run at the first failed upload, with that upload's error.
+            model.CancelPublish = true;
+            Assert.False(model.Publish(ref msg));
+            Assert.Contains("Certificado no encontrado", msg);
         }
 
         [Fact]

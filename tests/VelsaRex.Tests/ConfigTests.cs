@@ -1,3 +1,5 @@
+using System.IO;
+using System.Text.RegularExpressions;
 using Xunit;
 
 namespace BriveNex.Tests
@@ -35,12 +37,17 @@ namespace BriveNex.Tests
             {
                 c._SETTING_XML_TIMEOUT = "  ";
                 c._SETTING_XML_LOG_PRINTER_COMMUNICATION = "yes";
+                c._SETTING_XML_PROXY_PASSWORD = "clave";
             });
+            // An empty value written as a self-closing element.
+            string file = Path.Combine(Program.APP_WORKING_PATH, Path.GetFileName(Program.APP_WORKING_PATH) + ".xml");
+            File.WriteAllText(file, Regex.Replace(File.ReadAllText(file), @"<proxy_user>\s*</proxy_user>", "<proxy_user />"));
 
             XmlConfig read = new XmlConfig();
             read.Load();
             Assert.Equal("0", read._SETTING_XML_TIMEOUT);
             Assert.Equal("false", read._SETTING_XML_LOG_PRINTER_COMMUNICATION);
+            Assert.Equal("", read._SETTING_XML_PROXY_USER);
         }
     }
 }
