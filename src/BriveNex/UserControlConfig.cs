@@ -316,7 +316,7 @@ namespace BriveNex
                 cuit_info.company = config_list_cuit.Items[c].SubItems[0].Text;
                 cuit_info.cuit = config_list_cuit.Items[c].SubItems[1].Text;
                     cuit_info.cuit_afip = config_list_cuit.Items[c].SubItems[2].Text;
-                    cuit_info.signer_file_name = config_list_cuit.Items[c].SubItems[3].Text;
+                    cuit_info.signer_file_name = _get_full_path(config_list_cuit.Items[c].SubItems[3].Text);
                     cuit_info.signer_file_password = config_list_cuit.Items[c].SubItems[4].Text;
 
                 // The certificate is looked up by file name only, under the AFIP folder plus a
@@ -335,6 +335,12 @@ namespace BriveNex
             // used.
             for (int d = 0; d < delete_list_cuit.Items.Count; d++)
             {
+                // A CUIT that a row holds again (typed back, or added again) was just updated and stays.
+                bool kept = false;
+                for (int c = 0; c < config_list_cuit.Items.Count; c++)
+                    kept = kept || config_list_cuit.Items[c].SubItems[1].Text == delete_list_cuit.Items[d].SubItems[1].Text;
+                if (kept)
+                    continue;
                 afip_comm.DeleteCUITInfo(delete_list_cuit.Items[d].SubItems[1].Text);
             }
 
@@ -1129,13 +1135,15 @@ namespace BriveNex
 
         private string _search_file(string title, string extension_filter, string current_file_name)
         {
-            OpenFileDialog fd = new OpenFileDialog();
-            fd.Filter = extension_filter;
-            fd.Title  = title;
-            fd.FileName = current_file_name;
-            if (fd.ShowDialog() == DialogResult.OK)
+            using (OpenFileDialog fd = new OpenFileDialog())
             {
-                return fd.FileName;
+                fd.Filter = extension_filter;
+                fd.Title  = title;
+                fd.FileName = current_file_name;
+                if (fd.ShowDialog() == DialogResult.OK)
+                {
+                    return fd.FileName;
+                }
             }
             return "";
         }
@@ -1326,7 +1334,7 @@ namespace BriveNex
             ConfigChangeInfo();
 
             // Change color:
-            if (config_csr.Text != "" && File.Exists(config_csr.Text))
+            if (config_csr.Text != "" && File.Exists(_get_full_path(config_csr.Text)))
             {
                 label8.Text = "Certificado:";
                 label8.ForeColor = SystemColors.ControlText;
@@ -1628,7 +1636,7 @@ namespace BriveNex
                     _cuit_in_config_list_cuit = false;
 
                     // validate and show green button
-                    if (config_company.Text != "" && config_cuit.Text != "" && config_cuit.Text.Length == 11 && config_cuit_afip.Text != "" && config_cuit_afip.Text.Length == 11 && config_csr.Text != "" && System.IO.File.Exists(config_csr.Text) && !_cuit_in_config_list_cuit)
+                    if (config_company.Text != "" && config_cuit.Text != "" && config_cuit.Text.Length == 11 && config_cuit_afip.Text != "" && config_cuit_afip.Text.Length == 11 && config_csr.Text != "" && System.IO.File.Exists(_get_full_path(config_csr.Text)) && !_cuit_in_config_list_cuit)
                         button1.Show();
                     else {
                         button1.Hide();
@@ -1640,7 +1648,7 @@ namespace BriveNex
                     // Check if exits in another item of the list
                     for (int i = 0; i < config_list_cuit.Items.Count; i++)
                     {
-                        if (config_list_cuit.Items[i].SubItems[1].Text == config_cuit.Text && cuit_select.cuit != config_list_cuit.Items[i].SubItems[1].Text) {
+                        if (i != idx && config_list_cuit.Items[i].SubItems[1].Text == config_cuit.Text && cuit_select.cuit != config_list_cuit.Items[i].SubItems[1].Text) {
                             if (!_ItemSelectionChange_muttex) {
                                 _cuit_in_config_list_cuit = true; 
                                 break;       // found the same
@@ -1648,6 +1656,8 @@ namespace BriveNex
                         }
                         _cuit_in_config_list_cuit = false;
                     }
+                    if (_cuit_in_config_list_cuit)
+                        return;                       // not update this row, another row has this cuit
                 }
                 
             }

@@ -527,7 +527,7 @@ namespace BriveNex
 			//
 			if (this._download_custrom_get_range(ref from, ref to, ref automatic_pending_range) == false)
 			{
-				this._message(false, "¡Mal formato de fecha! ( Desde: " + from + ") - ( Hasta: " + to + ")");
+				this._message(false, "¡Mal formato de fecha! ( Desde: " + from + ") ( Hasta: " + to + ")");
                 return;
             }
             else if (automatic_pending_range == true)
@@ -631,7 +631,7 @@ namespace BriveNex
 			//
 			if (ok == true)
 			{
-				this._update_list_downloaded();
+				this._update_list_downloaded(CTD: this.reports_combo_box.Text != "AFIP");
 				this._update_list_published();
 			}
 
@@ -722,7 +722,7 @@ namespace BriveNex
 
 			if (ok == true)
 			{
-				this._update_list_downloaded();
+				this._update_list_downloaded(CTD: this.reports_combo_box.Text != "AFIP");
 				this._update_list_published();
 			}
 
@@ -851,6 +851,12 @@ namespace BriveNex
 			}
 			catch (System.Exception exc)
 			{
+				// The failure is the result, unless Cancel has already set it.
+				if (this._thread_comm_try_cancel == false)
+				{
+					this._thread_comm_return_ok = false;
+					this._thread_comm_return_error_msg = exc.Message;
+				}
 				this._thread_comm_in_progress = false;
 				return;
 			}
@@ -868,6 +874,12 @@ namespace BriveNex
 			}
 			catch (System.Exception exc)
 			{
+				// The failure is the result, unless Cancel has already set it.
+				if (this._thread_comm_try_cancel == false)
+				{
+					this._thread_comm_return_ok = false;
+					this._thread_comm_return_error_msg = exc.Message;
+				}
 				this._thread_comm_in_progress = false;
 				return;
 			}
@@ -885,6 +897,12 @@ namespace BriveNex
 			}
 			catch (System.Exception exc)
 			{
+				// The failure is the result, unless Cancel has already set it.
+				if (this._thread_comm_try_cancel == false)
+				{
+					this._thread_comm_return_ok = false;
+					this._thread_comm_return_error_msg = exc.Message;
+				}
 				this._thread_comm_in_progress = false;
 				return;
 			}
@@ -1218,7 +1236,7 @@ namespace BriveNex
 
 			if (this._thread_comm_try_cancel == false)
 			{
-				this._update_list_downloaded();
+				this._update_list_downloaded(CTD: this.reports_combo_box.Text != "AFIP");
 				this._update_list_published();
 			}
 
@@ -1243,6 +1261,12 @@ namespace BriveNex
 			}
 			catch (System.Exception exc)
 			{
+				// The failure is the result, unless Cancel has already set it.
+				if (this._thread_comm_try_cancel == false)
+				{
+					this._thread_comm_return_ok = false;
+					this._thread_comm_return_error_msg = exc.Message;
+				}
 				this._thread_comm_in_progress = false;
 				return;
 			}
@@ -1546,11 +1570,13 @@ namespace BriveNex
 				obj.Columns.Add((is_published == true ? "Presentado" : "Descargado"), 90);
 				obj.Columns.Add((is_published == true ? "Transacción" : "Información"), 90);
 
-				// MouseUp is subscribed again on every rebuild; Columns.Clear and Items.Clear do
-				// not remove handlers.
+				// Columns.Clear and Items.Clear do not remove handlers, so MouseUp is unsubscribed
+				// before it is subscribed again on every rebuild.
 				if (is_published == true) {
+					obj.MouseUp -= new MouseEventHandler(this.Obj_MouseUp);
 					obj.MouseUp += new MouseEventHandler(this.Obj_MouseUp);
 				} else {
+					obj.MouseUp -= new MouseEventHandler(this.Obj_Download_MouseUp);
 					obj.MouseUp += new MouseEventHandler(this.Obj_Download_MouseUp);
 				}
 
@@ -1903,7 +1929,7 @@ namespace BriveNex
 		{
 			if (this.panel_file_list.Visible == true)
 			{
-				this._update_list_downloaded();
+				this._update_list_downloaded(CTD: this.reports_combo_box.Text != "AFIP");
 				this._update_list_published();
 			}
 		}
@@ -1937,12 +1963,14 @@ namespace BriveNex
 				//
 				if (i_month_number < DateTime.Today.Month)
 				{
+					// The month before is overdue only after day 5; an older month always is.
 					if ((i_month_number + 1) == DateTime.Today.Month)
 					{
 						if (DateTime.Today.Day > 5)
 						{
 							return true;
 						}
+						return false;
 					}
 
 					return true;
@@ -3924,8 +3952,8 @@ namespace BriveNex
 		}
 
 		/// <summary>
-		/// Only one XmlConfig may be open at a time. Every caller must set cfg to null after use,
-		/// including on its error paths. Otherwise the next load reports "already in use" and
+		/// Only one XmlConfig may be open at a time. Every caller must set cfg to null after use; a
+		/// failed load clears it here. Otherwise the next load reports "already in use" and
 		/// cfg_msg_error stays non-empty.
 		/// </summary>
 		private void XmlConfigLoad()
@@ -3963,6 +3991,7 @@ namespace BriveNex
 			}
 			catch
 			{
+				this.cfg = null;
 				this.cfg_msg_error = "Error load.";
 			}
 		}
@@ -4384,6 +4413,12 @@ namespace BriveNex
 			}
 			catch (System.Exception exc)
 			{
+				// The failure is the result, unless Cancel has already set it.
+				if (this._thread_comm_try_cancel == false)
+				{
+					this._thread_comm_return_ok = false;
+					this._thread_comm_return_error_msg = exc.Message;
+				}
 				this._thread_comm_in_progress = false;
 				return;
 			}

@@ -51,8 +51,11 @@ namespace BriveNex.Tests
 
             File.AppendAllText(Path.Combine(TestEnvironment.PrinterMemory, "journal.txt"), "4 2026-11-10 91 120\n");
             TestEnvironment.Configure(c => c._SETTING_XML_CONFIRM_REPORT = "0");
+            // The CTD list stays listed after the download.
+            ((ComboBox)form.Controls.Find("reports_combo_box", true)[0]).SelectedIndex = 1;
             form.btn_download.PerformClick();
             Assert.EndsWith("4 0\n", State());
+            Assert.All(form.list_downloaded.Items.Cast<ListViewItem>(), i => Assert.StartsWith("F8010_", i.SubItems[2].Text));
             form.btn_confirm.PerformClick();
             Assert.Equal("Confirmación sastifactoria.", Status(form));
             Assert.EndsWith("4 1\n", State());
@@ -72,11 +75,11 @@ namespace BriveNex.Tests
 
             ListViewItem[] rows = form.list_downloaded.Items.Cast<ListViewItem>().ToArray();
             Assert.Equal(4, rows.Length);
-            // Red: a period of an earlier month of this year (none in January); never one that ends today.
+            // Red: a period of the month before, of this year (none in January), after day 5; never one that ends today.
             foreach (ListViewItem row in rows)
             {
                 bool of_earlier_month = row.SubItems[0].Text.StartsWith(earlier.ToString("yyyy/MM/dd", CultureInfo.InvariantCulture));
-                Assert.Equal(of_earlier_month && earlier.Year == DateTime.Today.Year, row.ForeColor == Color.Red);
+                Assert.Equal(of_earlier_month && earlier.Year == DateTime.Today.Year && DateTime.Today.Day > 5, row.ForeColor == Color.Red);
             }
             form.Close();
         }
@@ -150,8 +153,12 @@ namespace BriveNex.Tests
             panel.config_company.Text = "Empresa";
             panel.config_cuit.Text = TestEnvironment.CUIT;
             panel.config_cuit_afip.Text = "20123456786";
-            panel.config_csr.Text = pfx;
+            // A certificate picked inside the AFIP folder shows as its bare name.
+            Directory.CreateDirectory(panel._path_folder_afip);
+            File.Copy(pfx, Path.Combine(panel._path_folder_afip, "empresa.pfx"));
+            panel.config_csr.Text = "empresa.pfx";
             panel.config_csr_password.Text = "secreto";
+            Assert.True(panel.Controls.Find("button1", true)[0].Visible);
             panel.ConfigAppendInfo();
             form.btn_config.PerformClick();
 
@@ -167,6 +174,25 @@ namespace BriveNex.Tests
             panel.config_company.Text = "Empresa S.A.";
             form.btn_config.PerformClick();
             Assert.Equal("Empresa S.A.", TestEnvironment.Afip().GetCuitInfoList()[0].company);
+
+            // A CUIT changed and typed back is kept; a row does not take another row's CUIT.
+            form.btn_config.PerformClick();
+            panel.config_list_cuit.Items[0].Selected = true;
+            panel.config_cuit.Text = "20111111112";
+            panel.config_cuit.Text = TestEnvironment.CUIT;
+            panel.config_list_cuit.Items[0].Selected = false;
+            panel.config_company.Text = "Otra";
+            panel.config_cuit.Text = "20111111112";
+            panel.config_cuit_afip.Text = "20123456786";
+            panel.config_csr.Text = pfx;
+            panel.ConfigAppendInfo();
+            panel.config_list_cuit.Items[1].Selected = true;
+            panel.config_cuit.Text = TestEnvironment.CUIT;
+            Assert.Equal("20111111112", panel.config_list_cuit.Items[1].SubItems[1].Text);
+            panel.config_cuit.Text = "20111111112";
+            panel.ConfigRemoveInfo();
+            form.btn_config.PerformClick();
+            Assert.Equal(TestEnvironment.CUIT, Assert.Single(TestEnvironment.Afip().GetCuitInfoList()).cuit);
 
             form.btn_config.PerformClick();
             panel.config_list_cuit.Items[0].Selected = true;
