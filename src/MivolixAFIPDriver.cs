@@ -210,9 +210,8 @@ public static class MivolixAFIPDriver
     {
         try
         {
-            // Despite its name, this holds only a line break, so each entry starts with a blank
-            // line before the separator.
-            string fecha = Environment.NewLine;
+            // Each entry starts with a blank line before the separator.
+            string line_break = Environment.NewLine;
             string separador = "--------------------------------------------------------------------------------------------------------------------------------";
             string log_file_name = "AfipCommunication.log";
             string path = Path.Combine(Program.APP_WORKING_PATH, log_file_name);
@@ -220,7 +219,7 @@ public static class MivolixAFIPDriver
             // If a write throws, the exception bypasses Close, so the file handle is released only
             // when the writer is finalized.
             StreamWriter w = File.AppendText(path);
-            w.WriteLine(fecha);
+            w.WriteLine(line_break);
             w.WriteLine(separador);
             w.WriteLine(log);
             w.Flush();
@@ -268,7 +267,7 @@ public static class MivolixAFIPDriver
     {
         try
         {
-            string fecha = Environment.NewLine;
+            string line_break = Environment.NewLine;
             string separador = "--------------------------------------------------------------------------------------------------------------------------------";
             string log_file_name = "AfipCommunication.log";
             string path = Path.Combine(Program.APP_WORKING_PATH, log_file_name);
@@ -277,7 +276,7 @@ public static class MivolixAFIPDriver
             // depend on the collector to free the file.
             using (StreamWriter w = File.AppendText(path))
             {
-                w.WriteLine(fecha);
+                w.WriteLine(line_break);
                 w.WriteLine(separador);
                 w.WriteLine(log);
                 w.Flush();

@@ -757,8 +757,8 @@ namespace BriveNex
                 {  // Avoid the BOM file !!!!
 
                     System.DateTime static_time = DateTime.Now;
-                    System.DateTime now_time = DateTime.Now.AddHours(CONFIG_XML_TRA_gen_time_hours_adjust);
-                    System.DateTime one_hour_time = DateTime.Now.AddHours(CONFIG_XML_TRA_exp_time_hours_adjust);
+                    System.DateTime generation_time = DateTime.Now.AddHours(CONFIG_XML_TRA_gen_time_hours_adjust);
+                    System.DateTime expiration_time = DateTime.Now.AddHours(CONFIG_XML_TRA_exp_time_hours_adjust);
 
                     xml_writer.WriteStartDocument();
                     xml_writer.WriteStartElement("loginTicketRequest");
@@ -766,8 +766,8 @@ namespace BriveNex
                     xml_writer.WriteStartElement("header");
                     xml_writer.WriteElementString("uniqueId", this._SETTING_XML_TRA_unique_id);
                     // The "s" format gives yyyy-MM-ddTHH:mm:ss in local time with no offset.
-                    xml_writer.WriteElementString("generationTime", now_time.ToString("s"));
-                    xml_writer.WriteElementString("expirationTime", one_hour_time.ToString("s"));
+                    xml_writer.WriteElementString("generationTime", generation_time.ToString("s"));
+                    xml_writer.WriteElementString("expirationTime", expiration_time.ToString("s"));
                     xml_writer.WriteEndElement();
                     xml_writer.WriteStartElement("service");
                     xml_writer.WriteNmToken(CONFIG_XML_TRA_service);

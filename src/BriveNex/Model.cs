@@ -1056,13 +1056,13 @@ namespace BriveNex {
             Boolean upload_ok=false;
 
             //
-            Boolean anyone_collision = false;
+            Boolean anyone_failed = false;
 
             String msg="";
             String upload_transactionnumber = "";
             String customer_cuit = "";
             // Filled per file by afip_channel.TRA and passed to each UPLOAD attempt.
-            String customer_afip_tra = "";
+            String customer_cuit_to_upload = "";
             String customer_file_name = "";
             String customer_file_full_name = "";
 
@@ -1174,7 +1174,7 @@ namespace BriveNex {
             // Alenation para no bloquear AFIP
             upload_ok = false;
             retries_index = 0;
-            anyone_collision = false;
+            anyone_failed = false;
             //
             // Inicio para ciclar archivos a subir
             _to_upload_start();
@@ -1209,7 +1209,7 @@ namespace BriveNex {
                 {
                     // El archivo del cliente que estamos intentando subir
                     // NO es un archivo pem de máquina mivolix.
-                    anyone_collision = true;
+                    anyone_failed = true;
                     //
                     msg = "El archivo .pem no pertenecea a una impresora fiscal marca MIVOLIX.";
                     _xml_metadata_create_log_error_description(customer_file_name, customer_file_full_name + ".xml", msg, date + " " + time);
@@ -1231,14 +1231,14 @@ namespace BriveNex {
                 // Iniciar canal de comunicaciones con entidad gubernamental
                 //
                 upload_ok = false;
-                customer_afip_tra = "";
+                customer_cuit_to_upload = "";
                 customer_cuit = _to_upload_get_cuit_by_filename(customer_file_name);
                 // A failed TRA marks the run as failed, logs, and skips the file: the channel still
                 // holds the settings of the last CUIT found, which must not upload this file.
-                upload_ok = afip_channel.TRA(ref msg, ref customer_afip_tra, customer_cuit);
+                upload_ok = afip_channel.TRA(ref msg, ref customer_cuit_to_upload, customer_cuit);
                 if (upload_ok == false)
                 {
-                    anyone_collision = true;
+                    anyone_failed = true;
 
                     //
                     _xml_metadata_create_log_error_description(customer_file_name, customer_file_full_name + ".xml", msg, date + " " + time);
@@ -1277,7 +1277,7 @@ namespace BriveNex {
                     // Cargar archivo, problemas de conexion
                     date = _get_date();
                     time = _get_time();
-                    upload_ok = afip_channel.UPLOAD(ref msg, ref upload_transactionnumber, customer_afip_tra, customer_file_name, customer_file_full_name);
+                    upload_ok = afip_channel.UPLOAD(ref msg, ref upload_transactionnumber, customer_cuit_to_upload, customer_file_name, customer_file_full_name);
                     //
                     if (upload_ok == false)
                     {
@@ -1303,7 +1303,7 @@ namespace BriveNex {
                     else
                     {
                         // Error al cargar comprobantes.
-                        anyone_collision = true;
+                        anyone_failed = true;
 
                         // Save Metadata Xml  (combinacion de error)
                         //  
@@ -1336,7 +1336,7 @@ namespace BriveNex {
 
             //------------------------------------------------------
 
-            if (anyone_collision)
+            if (anyone_failed)
             {
                 error_msg = "Publicación fallida, por favor verificar los errores e intente nuevamente";
             }
@@ -1349,7 +1349,7 @@ namespace BriveNex {
             CancelPublish = false;
             // True only when every file was either skipped as 909 or uploaded; any brand, TRA or
             // upload failure makes the whole run report failure even if other files succeeded.
-            return !(anyone_collision);
+            return !(anyone_failed);
             //
         }
 
@@ -1672,7 +1672,7 @@ namespace BriveNex {
             String file_name = "";
             String file_ext = "";
             String error_ = "";
-            String no_utilizados_pero_importantes = "";
+            String period = "";
             String file_target_full_name = "";
             //
             try
@@ -1685,7 +1685,7 @@ namespace BriveNex {
                 String metadata_file = customer_file_full_name + ".xml";
                 // Only period is kept; transaction number, error and date from the old metadata
                 // are read into a throwaway variable.
-                _xml_metadata_file_get_info(metadata_file, ref error_, ref error_, ref error_, ref no_utilizados_pero_importantes);
+                _xml_metadata_file_get_info(metadata_file, ref error_, ref error_, ref error_, ref period);
                 // remove temporal metadata
                 try
                 {
@@ -1734,7 +1734,7 @@ namespace BriveNex {
 
                 // PEM file
                 System.IO.File.Move(customer_file_full_name, file_target_full_name);
-                _xml_metadata_file_create(file_name, file_target_full_name + ".xml", customer_file_transaction_number, "", publication_date, no_utilizados_pero_importantes);
+                _xml_metadata_file_create(file_name, file_target_full_name + ".xml", customer_file_transaction_number, "", publication_date, period);
                 //
             }
             catch (Exception ex)

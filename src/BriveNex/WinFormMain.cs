@@ -125,7 +125,7 @@ namespace BriveNex
 		//
 		private System.Drawing.Font _label_ctd_afip_prev_font = null;
 		private System.Drawing.Font _label_ctd_prev_font = null;
-		private System.Drawing.Font _label_doc_browser = null;
+		private System.Drawing.Font _label_doc_browser_prev_font = null;
 		private int _comm_message_counter_tick = 0;
 
 		//
@@ -1956,7 +1956,7 @@ namespace BriveNex
 			try
 			{
 				DateTime period_from = DateTime.ParseExact(period.Trim().Substring(0, 10), "yyyy/MM/dd", System.Globalization.CultureInfo.InvariantCulture);
-				string s_year = period.Trim().Substring(period.Trim().IndexOf(" - ") + 3, 2);
+				string s_last_day = period.Trim().Substring(period.Trim().IndexOf(" - ") + 3, 2);
 				//
 				int i_month_number = period_from.Month;
 
@@ -1983,15 +1983,15 @@ namespace BriveNex
 				{
 					int today = DateTime.Today.Day;
 
-					if (today == 13 && Convert.ToInt32(s_year) < 13)
+					if (today == 13 && Convert.ToInt32(s_last_day) < 13)
 					{
 						return true;
 					}
-					if (today == 20 && Convert.ToInt32(s_year) < 20)
+					if (today == 20 && Convert.ToInt32(s_last_day) < 20)
 					{
 						return true;
 					}
-					if (today == 27 && Convert.ToInt32(s_year) < 27)
+					if (today == 27 && Convert.ToInt32(s_last_day) < 27)
 					{
 						return true;
 					}
@@ -3461,17 +3461,17 @@ namespace BriveNex
 
 		private void label_doc_browser_MouseEnter(object sender, EventArgs e)
 		{
-			this._label_doc_browser = this.label_doc_browser.Font;
+			this._label_doc_browser_prev_font = this.label_doc_browser.Font;
 			this.label_doc_browser.Font = new Font("Lucida Console", 8.25F, FontStyle.Underline, GraphicsUnit.Point, ((byte)(0)));
 		}
 
 		private void label_doc_browser_MouseLeave(object sender, EventArgs e)
 		{
-			if (this._label_doc_browser == null)
+			if (this._label_doc_browser_prev_font == null)
 			{
 				return;
 			}
-			this.label_doc_browser.Font = this._label_doc_browser;
+			this.label_doc_browser.Font = this._label_doc_browser_prev_font;
 		}
 
 		/// <summary>
