@@ -514,22 +514,22 @@ public static class MivolixAFIPDriver
     {
         int _lenin = 0;
         int _lenout = 0;
-        int result = 0;
+        int result = SUCCESS;
         StringBuilder xout = null;
 
-        // result starts at 0, so this first check always passes; each later step runs only if the
-        // one before returned 0.
-        if (result == 0)
+        // result starts at SUCCESS, so this first check always passes; each later step runs only if
+        // the one before returned SUCCESS.
+        if (result == SUCCESS)
         {
             // The first call passes a null buffer of length 0 only to learn the reply size in
             // _lenin; nothing is copied yet.
             result = ReceivedSOAP(null, 0, ref _lenin);
         }
 
-        if (result == 0)
+        if (result == SUCCESS)
         { xout = new StringBuilder(_lenin + 1); result = ReceivedSOAP(xout, _lenin, ref _lenout); }
 
-        if (result == 0)
+        if (result == SUCCESS)
         { xout.Length = _lenout; response = xout.ToString(); }
 
         return result;

@@ -756,7 +756,6 @@ namespace BriveNex
                 using (System.Xml.XmlTextWriter xml_writer = new System.Xml.XmlTextWriter(tra_fname, new System.Text.UTF8Encoding(false)))
                 {  // Avoid the BOM file !!!!
 
-                    System.DateTime static_time = DateTime.Now;
                     System.DateTime generation_time = DateTime.Now.AddHours(CONFIG_XML_TRA_gen_time_hours_adjust);
                     System.DateTime expiration_time = DateTime.Now.AddHours(CONFIG_XML_TRA_exp_time_hours_adjust);
 
@@ -1048,7 +1047,6 @@ namespace BriveNex
             AFIP_wsdl_test.presentacionFileB2B presentation_test = null;
             AFIP_wsdl_test.PresentacionProcessorMTOMServiceClient ws_test = null;
             long transaction_num = 0;
-            string transaction_num_str = "";
             string websrv_type_label = (this._WEBSERVER_PRODUCTION) ? " (PRODUCCION) " : " (DEMO) ";
 
 
@@ -1111,8 +1109,7 @@ namespace BriveNex
                 manage_UPLOAD_free_mem(ref presentation, ref ws, ref presentation_test, ref ws_test);
                 return false;
             }
-            transaction_num_str = transaction_num.ToString();
-            transaction_number = transaction_num_str;
+            transaction_number = transaction_num.ToString();
             
             manage_UPLOAD_free_mem(ref presentation, ref ws, ref presentation_test, ref ws_test);
 

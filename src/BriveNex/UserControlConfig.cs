@@ -416,7 +416,7 @@ namespace BriveNex
             {
                 if (config_list_cuit.Items[c].SubItems[1].Text == cuit)
                 {
-                    lvi = (ListViewItem)config_list_cuit.Items[c];                  // I save before to remove
+                    lvi = config_list_cuit.Items[c];                                // I save before to remove
                     config_list_cuit.Items.RemoveAt(c);                             // remove from front of the list
                     delete_list_cuit.Items.Add(lvi);                                // and record in delete list
 

@@ -187,7 +187,6 @@ namespace BriveNex
                 // Now we can access all sub nodes in this DS we're interested in...
                 foreach (XmlNode n in appSettingsNode)
                 {
-                    String name = n.Name.ToString();
                     // Select the node containing the text we want to change
 
                     if (n.Name == element)
