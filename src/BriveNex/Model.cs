@@ -1502,8 +1502,8 @@ namespace BriveNex {
             // Appends to any existing error history: the old text, a newline only if it was
             // non-empty, then " - date time.- message".
             tmp = ped + (ped.Trim().Length > 0 ? Environment.NewLine : "") + " - " + datetime + ".- " + error_new;
-            // Passes null for the other fields; when the file exists the update path writes those
-            // nulls straight through, while a new file stores "".
+            // Passes null for the other fields; when the file exists the update path leaves those
+            // fields as they are, while a new file stores "".
             _xml_metadata_file_create(file_name, file_full_name, null, tmp, null, null);
 
         }

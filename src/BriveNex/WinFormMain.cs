@@ -2262,8 +2262,8 @@ namespace BriveNex
 		}
 
 		/// <summary>
-		/// Every field is overwritten, including with null. The caller at 1874 passes null for all
-		/// fields except period.
+		/// Every field is written, but XmlSupport.SetValue leaves a field given as null as it is.
+		/// _xml_metadata_file_from_dll_evaluate passes only the file name and the period.
 		/// </summary>
 		private void _xml_metadata_file_update(string file_name, string file_full_name, string publication_transaction_number, string publication_error_description, string publication_date, string period)
 		{

@@ -62,7 +62,7 @@ namespace BriveNex
         /// This value is never written to or read from the XML file, so it always keeps this
         /// default.
         /// </summary>
-        public string _SETTING_XML_CUSTOMER_TRA_unique_id = "1234554321"; //no-lint - este dato se modifico con el tiempo y hoy tiene que ser este parametro con este valor //no-lint
+        public string _SETTING_XML_CUSTOMER_TRA_unique_id = "1234554321"; // este dato se modifico con el tiempo y hoy tiene que ser este parametro con este valor
         /// <summary>
         /// The key and signer file names are used only to build paths in _xml_file_create. They are
         /// not saved or loaded either.
@@ -474,7 +474,7 @@ namespace BriveNex
             }
 
             dir = dir.Trim(); 
-            if (dir.Trim() == "" || dir == ".") //no-lint
+            if (dir.Trim() == "" || dir == ".")
             {
                 folder_name = Path.Combine(_SETTING_CURRENT_PATH, file);
             }
