@@ -1199,9 +1199,9 @@ namespace BriveNex
             }
 
             // if it has no path, join with the default one
-            folder_path = folder_path.Trim();
+            folder_path = (folder_path ?? f).Trim();
             // A path with no folder part, or ".", is resolved against _path_folder_afip. A path
-            // with a folder is returned unchanged.
+            // with a folder, or a root (which has no folder above it), is returned unchanged.
             if (folder_path.Trim() == "" || folder_path == ".") {
                 return Path.Combine(_path_folder_afip, filename);
             } else {

@@ -184,7 +184,11 @@ namespace BriveNex.Tests
             panel.config_company.Text = "Otra";
             panel.config_cuit.Text = "20111111112";
             panel.config_cuit_afip.Text = "20123456786";
+            // The first key of a typed path, a root, is not a certificate.
+            panel.config_csr.Text = Path.GetPathRoot(pfx);
+            Assert.False(panel.Controls.Find("button1", true)[0].Visible);
             panel.config_csr.Text = pfx;
+            Assert.True(panel.Controls.Find("button1", true)[0].Visible);
             panel.ConfigAppendInfo();
             panel.config_list_cuit.Items[1].Selected = true;
             panel.config_cuit.Text = TestEnvironment.CUIT;
